@@ -1,0 +1,14 @@
+namespace PribeVik.Common.Dictionaries;
+
+/// <summary>
+/// Starting payment statuses: Draft, Posted and Voided. Each call returns a fresh list.
+/// </summary>
+public static class PaymentStatusDictionary
+{
+    public static List<NameSeedData> GetPaymentStatuses() => new()
+    {
+        new NameSeedData { Name = "Draft" },
+        new NameSeedData { Name = "Posted" },
+        new NameSeedData { Name = "Voided" }
+    };
+}

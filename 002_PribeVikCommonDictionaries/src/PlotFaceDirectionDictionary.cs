@@ -1,0 +1,16 @@
+namespace PribeVik.Common.Dictionaries;
+
+/// <summary>
+/// The four plot facing directions used as seed rows. Each call returns a fresh list, so edits by
+/// one caller stay local.
+/// </summary>
+public static class PlotFaceDirectionDictionary
+{
+    public static List<PlotFaceDirectionSeedData> GetPlotFaceDirections() => new()
+    {
+        new PlotFaceDirectionSeedData { Name = "North" },
+        new PlotFaceDirectionSeedData { Name = "South" },
+        new PlotFaceDirectionSeedData { Name = "East" },
+        new PlotFaceDirectionSeedData { Name = "West" }
+    };
+}
