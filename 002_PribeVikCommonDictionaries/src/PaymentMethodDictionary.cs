@@ -13,3 +13,8 @@ public static class PaymentMethodDictionary
         new PaymentMethodSeedData { Name = "Cheque" }
     };
 }
+
+public class PaymentMethodSeedData
+{
+    public string Name { get; set; } = string.Empty;
+}

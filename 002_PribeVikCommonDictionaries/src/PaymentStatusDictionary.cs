@@ -12,3 +12,8 @@ public static class PaymentStatusDictionary
         new NameSeedData { Name = "Voided" }
     };
 }
+
+public class NameSeedData
+{
+    public string Name { get; set; } = string.Empty;
+}

@@ -14,3 +14,8 @@ public static class PlotFaceDirectionDictionary
         new PlotFaceDirectionSeedData { Name = "West" }
     };
 }
+
+public class PlotFaceDirectionSeedData
+{
+    public string Name { get; set; } = string.Empty;
+}

@@ -20,3 +20,8 @@ public static class PlotFileStatusDictionary
         new PlotFileStatusSeedData { Name = Merged }
     };
 }
+
+public class PlotFileStatusSeedData
+{
+    public string Name { get; set; } = string.Empty;
+}

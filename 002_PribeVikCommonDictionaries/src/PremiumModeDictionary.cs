@@ -11,3 +11,8 @@ public static class PremiumModeDictionary
         new PremiumModeSeedData { Name = "Fixed" }
     };
 }
+
+public class PremiumModeSeedData
+{
+    public string Name { get; set; } = string.Empty;
+}

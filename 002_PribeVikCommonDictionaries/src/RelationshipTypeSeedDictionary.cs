@@ -33,3 +33,8 @@ public static class RelationshipTypeSeedDictionary
         new() { Name = "Other" }
     ];
 }
+
+public class RelationshipTypeSeedData
+{
+    public string Name { get; set; } = string.Empty;
+}

@@ -15,7 +15,7 @@ public static class RoleDictionary
         [
             new RoleSeedData
             {
-                Name = EnumHelper.DescriptionAttr(RolesEnum.SuperAdmin),
+                Name = EnumHelper.DescriptionAttr(RolesEnum.SuperAdministrator),
                 Description = "Super Administrator with full system access"
             },
             new RoleSeedData

@@ -263,4 +263,18 @@ screens.Add(new ScreenSeedData { Id = id++, ModuleId = 13, Code = "dispatch-team
 return screens;
 }
 }
+
+    public class ScreenSeedData
+    {
+        public int Id { get; set; }
+        public int ModuleId { get; set; }
+        public int? ParentScreenId { get; set; }
+        public string Code { get; set; } = string.Empty;
+        public string Name { get; set; } = string.Empty;
+        public string RouteUrl { get; set; } = string.Empty;
+        public string Icon { get; set; } = string.Empty;
+        public int SequenceNumber { get; set; }
+        public bool RequiresAuth { get; set; }
+        public string JsonConfig { get; set; } = string.Empty;
+    }
 }

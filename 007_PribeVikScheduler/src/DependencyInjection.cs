@@ -1,4 +1,5 @@
 using Hangfire;
+using Hangfire.PostgreSql;
 using PribeVik.Application.Common.Interfaces;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
@@ -13,9 +14,9 @@ public static class DependencyInjection
         services.AddTransient<IScheduler, Scheduler>();
         services.AddTransient<SignalRNotificationJob>();
 
-        // Hangfire job storage lives in the SQL Server database named by the "DefaultConnection"
+        // Hangfire job storage lives in the PostgreSQL database named by the "DefaultConnection"
         // connection string, so scheduled and recurring jobs persist across restarts.
-        services.AddHangfire(x => x.UseSqlServerStorage(configuration.GetConnectionString("DefaultConnection")));
+        services.AddHangfire(x => x.UsePostgreSqlStorage(o => o.UseNpgsqlConnection(configuration.GetConnectionString("DefaultConnection"))));
         // Registers the in-process server that picks up and runs the stored jobs.
         services.AddHangfireServer();
         

@@ -5,9 +5,9 @@ namespace PribeVik.Scheduler
 {
     public class Scheduler : IScheduler
     {
-        private readonly INotificationService _notificationService;
+        private readonly INotificationHub _notificationService;
         
-        public Scheduler(INotificationService notificationService)
+        public Scheduler(INotificationHub notificationService)
         {
             _notificationService = notificationService;
         }
