@@ -47,7 +47,46 @@ public class ExternalAuthService : IExternalAuthService
     {
         _logger.LogInformation("AuthenticateWithGoogleAsync - Starting Google authentication");
 
-        return await _tokenGenerator.GenerateUserToken(new User());
+        // Decode JWT token
+        var jwtToken = new JwtSecurityTokenHandler().ReadJwtToken(idToken);
+        string? Claim(string type) => jwtToken.Claims.FirstOrDefault(c => c.Type == type)?.Value;
+        var email = Claim("email");
+
+        if (string.IsNullOrEmpty(email))
+        {
+            return new Response<AuthenticationResponseDto>
+            {
+                IsSuccess = false,
+                Message = "Invalid Google token or missing email",
+                Result = null
+            };
+        }
+
+        // Resolve tenant
+        var tenantId = await ResolveTenantFromDomainAsync(domain, email);
+
+        // Find or create user
+        var user = await FindOrCreateExternalUserAsync(
+            email: email,
+            firstName: Claim("given_name") ?? string.Empty,
+            lastName: Claim("family_name") ?? string.Empty,
+            provider: "Google",
+            providerId: Claim("sub") ?? string.Empty,
+            tenantId: tenantId,
+            profileImage: Claim("picture"));
+
+        if (user == null)
+        {
+            return new Response<AuthenticationResponseDto>
+            {
+                IsSuccess = false,
+                Message = "Failed to authenticate with Google",
+                Result = null
+            };
+        }
+
+        // Generate JWT tokens
+        return await _tokenGenerator.GenerateUserToken(user);
     }
 
     public async Task<Response<AuthenticationResponseDto>> AuthenticateWithFacebookAsync(string accessToken, string? domain = null)
@@ -57,7 +96,7 @@ public class ExternalAuthService : IExternalAuthService
         // Call Facebook Graph API to validate token
         using var httpClient = new HttpClient();
         var response = await httpClient.GetStringAsync(
-            $"https://graph.facebook.com/me?fields=id,name,email,first_name,last_name,picture&access_token={accessToken}");
+            $"{_appSettings.FacebookGraphUrl}/me?fields=id,name,email,first_name,last_name,picture&access_token={accessToken}");
         
         var fbUser = JsonSerializer.Deserialize<FacebookUserInfo>(response);
 
