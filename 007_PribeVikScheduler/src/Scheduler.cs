@@ -32,13 +32,13 @@ namespace PribeVik.Scheduler
         public Task<string> ContinueJobWith(string parentJobId, TimeSpan triggerTimeSpan, List<string> userIds,
             string message)
         {
-            return Task.FromResult(BackgroundJob.ContinueJobWith(parentJobId, () => Task.CompletedTask,
+            return Task.FromResult(BackgroundJob.ContinueJobWith(parentJobId, () => Task.Delay(0),
                 JobContinuationOptions.OnlyOnSucceededState));
         }
 
         public Task<string> Enqueue(List<string> userIds, string message)
         {
-            return Task.FromResult(BackgroundJob.Enqueue(() => Task.CompletedTask));
+            return Task.FromResult(BackgroundJob.Enqueue(() => Task.Delay(0)));
         }
 
         /// <summary>
