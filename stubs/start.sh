@@ -1,10 +1,13 @@
 #!/usr/bin/env bash
 # Starts what the program and its tests need, all on 127.0.0.1:
 #   PostgreSQL 15 (cluster 15/main, port 5432) with the login role and database "pribevik";
-#   Azurite, the Azure Blob Storage emulator (port 10000, development account devstoreaccount1);
+#   Azurite, the Azure Blob Storage emulator, with its development account devstoreaccount1 at
+#   http://devstoreaccount1.blob.localhost (port 80; the name is added to /etc/hosts). The Azure SDK
+#   reads an address with a port as path-style (account in the path); on port 80 the addresses have
+#   the account in the host name, as Azure's own do, which StorageService.GetBlobUrlWithSas expects;
 #   maildev, an SMTP server (port 1025, AUTH user "mailer@pribevik.test", password "pribevik") with its web API on 1080;
 #   facebook-graph/server.js, the stand-in for Facebook's Graph API (port 4010).
-# Needs Debian's postgresql and `npm ci` run in this folder (.ci/run does both). Safe to run twice.
+# Runs as root. Needs Debian's postgresql and `npm ci` run in this folder (.ci/run does both). Safe to run twice.
 set -euo pipefail
 here=$(cd "$(dirname "$0")" && pwd)
 data="$here/.data"
@@ -29,10 +32,11 @@ start() { # port log command...
   wait_port "$port" "$log"
 }
 bin="$here/node_modules/.bin"
-start 10000 azurite.log "$bin/azurite-blob" --silent --location "$data/azurite" --blobHost 127.0.0.1 --blobPort 10000 \
+grep -q ' devstoreaccount1.blob.localhost$' /etc/hosts || echo '127.0.0.1 devstoreaccount1.blob.localhost' >> /etc/hosts
+start 80 azurite.log "$bin/azurite-blob" --silent --location "$data/azurite" --blobHost 127.0.0.1 --blobPort 80 \
   --skipApiVersionCheck --loose --disableTelemetry
 start 1025 maildev.log "$bin/maildev" --smtp 1025 --ip 127.0.0.1 --web 1080 --web-ip 127.0.0.1 \
   --incoming-user mailer@pribevik.test --incoming-pass pribevik --mail-directory "$data/maildev"
 wait_port 1080 maildev.log
 start 4010 facebook-graph.log node "$here/facebook-graph/server.js" 4010
-echo "stand-ins running: postgres 5432, azurite 10000, maildev 1025/1080, facebook-graph 4010"
+echo "stand-ins running: postgres 5432, azurite 80, maildev 1025/1080, facebook-graph 4010"
