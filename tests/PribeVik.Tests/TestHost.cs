@@ -15,8 +15,17 @@ public static class TestHost
 {
     public const string FacebookGraphUrl = "http://127.0.0.1:4010";
 
-    public static readonly WebApplicationFactory<Program> Factory = new WebApplicationFactory<Program>()
-        .WithWebHostBuilder(b => b.UseSetting("AppSettings:FacebookGraphUrl", FacebookGraphUrl));
+    public static readonly WebApplicationFactory<Program> Factory = Start();
+
+    // Started inside the type initializer, which runs once: test classes run in parallel, and the
+    // factory's own lazy start is not thread-safe (two hosts would each run a Hangfire server).
+    private static WebApplicationFactory<Program> Start()
+    {
+        var factory = new WebApplicationFactory<Program>()
+            .WithWebHostBuilder(b => b.UseSetting("AppSettings:FacebookGraphUrl", FacebookGraphUrl));
+        _ = factory.Server;
+        return factory;
+    }
 
     public static string Unique(string prefix) => $"{prefix}{Guid.NewGuid():N}"[..(prefix.Length + 12)];
 
