@@ -99,16 +99,18 @@ public class EmailSenderTests
     }
 
     [Fact]
-    public async Task Nothing_is_sent_without_a_tenants_smtp_host_or_without_a_tenant_or_recipients()
+    public async Task Nothing_is_sent_without_a_tenants_smtp_configuration_or_without_a_tenant_or_recipients()
     {
         var unconfigured = await TenantWithSmtpAsync("x@tenant.test", host: null);
         var configured = await TenantWithSmtpAsync("y@tenant.test");
+        var withoutConfiguration = await TestHost.NewTenantAsync();
         var skipped = TestHost.Unique("skip") + "@people.test";
         var marker = TestHost.Unique("mark") + "@people.test";
         await using var scope = TestHost.Scope(unconfigured.Id);
         var sender = scope.Get<IEmailSender>();
 
         Assert.True(await sender.SendContactEmail([skipped], "Not sent", "body"));
+        Assert.True(await sender.SendContactEmailForTenantAsync(withoutConfiguration.Id, [skipped], "Not sent", "body"));
         Assert.False(await sender.SendContactEmailForTenantAsync(0, [skipped], "Not sent", "body"));
         Assert.False(await sender.SendContactEmailForTenantAsync(configured.Id, [], "Not sent", "body"));
         Assert.True(await sender.SendContactEmailForTenantAsync(configured.Id, [marker], "Sent", "body"));
