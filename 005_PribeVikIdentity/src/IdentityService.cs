@@ -383,14 +383,25 @@ public class IdentityService : IIdentityService
             if (role == null || role.TenantId != user.TenantId)
                 return IdentityResult.Failed(new IdentityError { Code = "InvalidRole", Description = "Role not found or does not belong to the user's tenant." });
 
-            // Only live links count as duplicates. A soft-deleted link does not block adding a new
-            // one.
+            // Only live links count as duplicates. A soft-deleted link is brought back instead of
+            // adding a new one.
             var existing = await _userRoleRepository.TableNoTracking
                 .Where(ur => ur.UserId == user.Id && ur.RoleId == roleId && ur.TenantId == user.TenantId && !ur.IsDeleted)
                 .FirstOrDefaultAsync();
 
             if (existing != null)
                 return IdentityResult.Failed(new IdentityError { Code = "DuplicateRole", Description = "User already has this role." });
+
+            var deletedUserRole = await _userRoleRepository.TableWithNoTrackingDeleted
+                .Where(ur => ur.UserId == user.Id && ur.RoleId == roleId && ur.TenantId == user.TenantId)
+                .FirstOrDefaultAsync();
+
+            if (deletedUserRole != null)
+            {
+                deletedUserRole.IsDeleted = false;
+                await _userRoleRepository.Update(deletedUserRole);
+                return IdentityResult.Success;
+            }
 
             var userRole = new UserRole
             {

@@ -118,6 +118,9 @@ public class IdentityServiceTests
         Assert.Equal(["A"], await identity.GetUserRolesAsync(user));
         Assert.True((await identity.RemoveFromRoleAsync(user, a)).Succeeded);
         Assert.Equal("RoleNotFound", (await identity.RemoveFromRoleAsync(user, a)).Errors.Single().Code);
+        Assert.True((await identity.AddToRoleAsync(user, a)).Succeeded);
+        Assert.Equal(["A"], await identity.GetUserRolesAsync(user));
+        Assert.True((await identity.RemoveFromRoleAsync(user, a)).Succeeded);
 
         // A was removed (soft-deleted) above: setting it again brings its link back, not a second row.
         Assert.True((await identity.UpdateUserRolesAsync(user, [a, b])).Succeeded);
