@@ -33,8 +33,6 @@ namespace PribeVik.Domain.Entities.Esm
         public long StatusId { get; set; }
         /// <summary>
         /// StatusId is a non-nullable long, so every plot must point at a PlotFileStatus row.
-        /// Unlike the other tables, IsActive on this class has no "= true" initializer, so a new
-        /// plot starts inactive unless the caller sets it.
         /// </summary>
         [ForeignKey(nameof(StatusId))]
         public virtual PlotFileStatus Status { get; set; } = null!;
@@ -106,6 +104,6 @@ namespace PribeVik.Domain.Entities.Esm
         public virtual ICollection<PlotFeatures> PlotFeatures { get; set; } = null!;
 
         /// <summary>Gets or sets a value indicating whether record is active.</summary>
-        public bool IsActive { get; set; }
+        public bool IsActive { get; set; } = true;
     }
 }
