@@ -2,6 +2,7 @@ using PribeVik.Application.Common.Services.Notifications.Dto;
 using PribeVik.NotificationHub;
 using Microsoft.AspNetCore.SignalR;
 using Microsoft.Extensions.Logging;
+using System.Text.RegularExpressions;
 
 namespace PribeVik.Scheduler;
 
@@ -201,10 +202,9 @@ public class SignalRNotificationJob
             // Add counter to message if it's a dynamic one
             if (notification.Message.Contains("Job execution") || notification.Message.Contains("Execution"))
             {
-                // Only samples 1 and 8 contain these markers. For example, on the fifth run sample
-                // 1's "#1" becomes "#5".
-                notification.Message = notification.Message.Replace("#1", $"#{_notificationCounter}")
-                    .Replace("Execution #7", $"Execution #{_notificationCounter}");
+                // Only samples 1 and 8 contain these markers. Their number, whatever an earlier run
+                // left there, becomes this run's: on the fifth run sample 1's "#1" becomes "#5".
+                notification.Message = Regex.Replace(notification.Message, @"#\d+", $"#{_notificationCounter}");
             }
 
             // The logged scenario is the zero-based list index, so Scenario 0 is the first sample.
