@@ -93,7 +93,7 @@ namespace PribeVik.StorageProvider
             }
             catch (Exception ex)
             {
-                return Array.Empty<byte>();
+                throw;
             }
         }
 
@@ -127,7 +127,7 @@ namespace PribeVik.StorageProvider
             }
             catch (Exception ex)
             {
-                return null;
+                throw;
             }
         }
 
@@ -141,7 +141,7 @@ namespace PribeVik.StorageProvider
                 await containerClient.CreateIfNotExistsAsync();
 
                 // Blob клиент үүсгэх
-                var blobClient = containerClient.GetBlobClient(fileName);
+                var blobClient = containerClient.GetBlobClient(generatedName);
                 // Blob байгаа эсэхийг шалгана
                 if (!await blobClient.ExistsAsync())
                 {
@@ -206,7 +206,7 @@ namespace PribeVik.StorageProvider
                 if (!Uri.TryCreate(normalized, UriKind.Absolute, out var absUri) || !absUri.AbsolutePath.StartsWith("/", StringComparison.Ordinal))
                     return blobUrl;
 
-                var segments = absUri.AbsolutePath.Split('/', StringSplitOptions.RemoveEmptyEntries);
+                var segments = Uri.UnescapeDataString(absUri.AbsolutePath).Split('/', StringSplitOptions.RemoveEmptyEntries);
                 if (segments.Length < 2)
                     return blobUrl;
 

@@ -52,6 +52,7 @@ public class StorageServiceTests
         var streamAddress = await storage.UploadFileStream(new MemoryStream(Encoding.UTF8.GetBytes("from stream")), "stream.txt");
         Assert.Equal($"{Container}/{tenantId}/form.txt", address);
         Assert.Equal($"{Container}/{tenantId}/stream.txt", streamAddress);
+        Assert.Equal(address, await storage.UploadFileAsync(File("same name again", "form.txt"), "form.txt"));
 
         var signed = storage.GenerateSasToken("form.txt", "Contract 2025.txt");
         Assert.StartsWith(address + "?", signed);
@@ -75,6 +76,8 @@ public class StorageServiceTests
         var signed = storage.GetBlobUrlWithSas(address);
         Assert.StartsWith(address + "?", signed);
         Assert.Equal("mine", await Http.GetStringAsync(signed));
+        var named = await storage.UploadFileAsync(File("план"), "план участка.txt");
+        Assert.Equal("план", await Http.GetStringAsync(storage.GetBlobUrlWithSas(named)));
 
         foreach (var other in new[] { $"{Container}/{tenantId + 1}/mine.txt", "not a url", "", $"{Container}/x" })
             Assert.Equal(other, storage.GetBlobUrlWithSas(other));
