@@ -34,7 +34,7 @@ namespace PribeVik.EmailIntegration
                 ToEmails = new List<string> { user.Email },
                 PlaceHolders = new List<KeyValuePair<string, string>>
                 {   
-                    new KeyValuePair<string, string>("{{URL}}", UrlDecode(url)),
+                    new KeyValuePair<string, string>("{{URL}}", url),
                     new KeyValuePair<string, string>("{{USERNAME}}", HtmlEncode(user.FirstName)),
                     new KeyValuePair<string, string>("{{TENANTNAME}}", HtmlEncode(tenant.Name))
                 },
@@ -156,6 +156,7 @@ namespace PribeVik.EmailIntegration
                 {
                     Console.WriteLine($"ERROR: {err.Message}");
                     await client.DisconnectAsync(true);
+                    throw;
                 }
                 finally
                 {
@@ -168,15 +169,15 @@ namespace PribeVik.EmailIntegration
         {
             var tenant = await GetTenant(_currentUserService.TenantId);
             // Generate the verification URL
-            var customerFromUrl = "https://" + tenant.PrimaryDomain + "/";
-            var url = customerFromUrl + $"/iam/authentication/verify-email?token={token}&email=" + email;
+            var customerFromUrl = "https://" + tenant.PrimaryDomain;
+            var url = customerFromUrl + $"/iam/authentication/verify-email?token={UrlEncode(token)}&email=" + UrlEncode(email);
 
             var emailOptions = new EmailOptions
             {
                 ToEmails = new List<string> { email },
                 PlaceHolders = new List<KeyValuePair<string, string>>
                 {
-                    new KeyValuePair<string, string>("{{URL}}", UrlDecode(url)),
+                    new KeyValuePair<string, string>("{{URL}}", url),
                     new KeyValuePair<string, string>("{{USERNAME}}", HtmlEncode(userName)),
                     new KeyValuePair<string, string>("{{TENANTNAME}}", HtmlEncode(tenant.Name))
                 },

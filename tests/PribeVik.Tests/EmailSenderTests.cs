@@ -1,5 +1,8 @@
 using System.Net.Http.Json;
+using System.Net.Sockets;
 using System.Text.Json;
+using System.Text.RegularExpressions;
+using System.Web;
 using PribeVik.Application.Common.Interfaces;
 using PribeVik.Domain.Ten.Entities;
 
@@ -36,6 +39,14 @@ public class EmailSenderTests
 
     private static string Html(JsonElement mail) => mail.GetProperty("html").GetString()!;
 
+    /// <summary>The link of the mail's button, and the token and email that its query carries.</summary>
+    private static (string Link, string? Token, string? Email) Link(JsonElement mail)
+    {
+        var link = Regex.Match(Html(mail), "href=\"([^\"]*)\"").Groups[1].Value;
+        var query = HttpUtility.ParseQueryString(new Uri(link).Query);
+        return (link, query["token"], query["email"]);
+    }
+
     private static string From(JsonElement mail)
     {
         var from = mail.GetProperty("from")[0];
@@ -49,12 +60,14 @@ public class EmailSenderTests
         var user = await TestHost.NewUserAsync(tenant.Id);
         await using var scope = TestHost.Scope(tenant.Id, user.Id);
 
-        Assert.True(await scope.Get<IEmailSender>().SendForgotPasswordEmail(user, "tok-123"));
+        Assert.True(await scope.Get<IEmailSender>().SendForgotPasswordEmail(user, "tok+1/2=&3"));
 
         var mail = Assert.Single(await MailsToAsync(user.Email));
         Assert.Equal("Forgot Password", mail.GetProperty("subject").GetString());
         Assert.Equal($"{tenant.Name} <noreply@tenant.test>", From(mail));
-        Assert.Contains($"https://{tenant.PrimaryDomain}/iam/authentication/reset-password?token=tok-123&email={user.Email}", Html(mail));
+        var (link, token, email) = Link(mail);
+        Assert.StartsWith($"https://{tenant.PrimaryDomain}/iam/authentication/reset-password?token=", link);
+        Assert.Equal(("tok+1/2=&3", user.Email), (token, email));
         Assert.Contains("Hello Test,", Html(mail));
         Assert.Contains(tenant.Name, Html(mail));
     }
@@ -63,15 +76,17 @@ public class EmailSenderTests
     public async Task Registration_mail_names_the_tenant_and_carries_the_verification_link()
     {
         var tenant = await TenantWithSmtpAsync(null);
-        var address = TestHost.Unique("new") + "@people.test";
+        var address = TestHost.Unique("new+") + "@people.test";
         await using var scope = TestHost.Scope(tenant.Id);
 
-        Assert.True(await scope.Get<IEmailSender>().SendUserRegistrationEmail(address, "Newcomer", "verify-9"));
+        Assert.True(await scope.Get<IEmailSender>().SendUserRegistrationEmail(address, "Newcomer", "verify+9/="));
 
         var mail = Assert.Single(await MailsToAsync(address));
         Assert.Equal($"Welcome to {tenant.Name} ! Activate Your Account and Set Your Password", mail.GetProperty("subject").GetString());
         Assert.Equal($"{tenant.Name} <mailer@pribevik.test>", From(mail));
-        Assert.Contains($"/iam/authentication/verify-email?token=verify-9&email={address}", Html(mail));
+        var (link, token, email) = Link(mail);
+        Assert.StartsWith($"https://{tenant.PrimaryDomain}/iam/authentication/verify-email?token=", link);
+        Assert.Equal(("verify+9/=", address), (token, email));
         Assert.Contains("Hello Newcomer,", Html(mail));
     }
 
@@ -99,9 +114,10 @@ public class EmailSenderTests
     }
 
     [Fact]
-    public async Task Nothing_is_sent_without_a_tenants_smtp_configuration_or_without_a_tenant_or_recipients()
+    public async Task Nothing_is_sent_without_a_tenants_smtp_configuration_or_without_a_tenant_or_recipients_and_a_failed_send_throws()
     {
         var unconfigured = await TenantWithSmtpAsync("x@tenant.test", host: null);
+        var unreachable = await TenantWithSmtpAsync("z@tenant.test", host: "127.0.0.2");
         var configured = await TenantWithSmtpAsync("y@tenant.test");
         var withoutConfiguration = await TestHost.NewTenantAsync();
         var skipped = TestHost.Unique("skip") + "@people.test";
@@ -114,6 +130,7 @@ public class EmailSenderTests
         Assert.False(await sender.SendContactEmailForTenantAsync(0, [skipped], "Not sent", "body"));
         Assert.False(await sender.SendContactEmailForTenantAsync(configured.Id, [], "Not sent", "body"));
         Assert.True(await sender.SendContactEmailForTenantAsync(configured.Id, [marker], "Sent", "body"));
+        await Assert.ThrowsAsync<SocketException>(() => sender.SendContactEmailForTenantAsync(unreachable.Id, [skipped], "Not sent", "body"));
 
         Assert.Single(await MailsToAsync(marker));
         Assert.Empty(await MailsToAsync(skipped, 0));
