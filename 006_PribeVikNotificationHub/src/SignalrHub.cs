@@ -3,11 +3,13 @@ using PribeVik.Application.Common.Interfaces;
 using PribeVik.Application.Common.Services.Notifications.Dto;
 using PribeVik.Application.Iam.Interfaces;
 
+using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.SignalR;
 using Microsoft.Extensions.Logging;
 
 namespace PribeVik.NotificationHub;
 
+[Authorize]
 public class SignalrHub : Hub, INotificationHub
 {
     protected IHubContext<SignalrHub> _context;
@@ -22,7 +24,8 @@ public class SignalrHub : Hub, INotificationHub
     // Enhanced tracking: Map ConnectionId to UserConnectionInfo for real-time targeting
     private static readonly ConcurrentDictionary<string, UserConnectionInfo> UserConnections = new();
     
-    // Map UserId to set of ConnectionIds for efficient user-specific lookups
+    // Map UserId to set of ConnectionIds for efficient user-specific lookups. The sets are not
+    // thread-safe: each map is locked while its sets are changed or copied.
     private static readonly ConcurrentDictionary<long, HashSet<string>> UserIdToConnections = new();
     
     // Map TenantId to set of ConnectionIds for efficient tenant-specific lookups
@@ -71,6 +74,7 @@ public class SignalrHub : Hub, INotificationHub
                 ActiveConnections.TryAdd(Context.ConnectionId, Context.ConnectionId);
                 
                 // Track UserId -> ConnectionIds mapping
+                lock (UserIdToConnections)
                 UserIdToConnections.AddOrUpdate(
                     userId,
                     new HashSet<string> { Context.ConnectionId },
@@ -83,6 +87,7 @@ public class SignalrHub : Hub, INotificationHub
                 // Track TenantId -> ConnectionIds mapping
                 if (tenantId > 0)
                 {
+                    lock (TenantIdToConnections)
                     TenantIdToConnections.AddOrUpdate(
                         tenantId,
                         new HashSet<string> { Context.ConnectionId },
@@ -125,6 +130,7 @@ public class SignalrHub : Hub, INotificationHub
         if (UserConnections.TryRemove(Context.ConnectionId, out var connectionInfo))
         {
             // Remove from UserId -> ConnectionIds mapping
+            lock (UserIdToConnections)
             if (UserIdToConnections.TryGetValue(connectionInfo.UserId, out var connections))
             {
                 connections.Remove(Context.ConnectionId);
@@ -135,6 +141,7 @@ public class SignalrHub : Hub, INotificationHub
             }
             
             // Remove from TenantId -> ConnectionIds mapping
+            lock (TenantIdToConnections)
             if (connectionInfo.TenantId > 0 && TenantIdToConnections.TryGetValue(connectionInfo.TenantId, out var tenantConnections))
             {
                 tenantConnections.Remove(Context.ConnectionId);
@@ -177,7 +184,7 @@ public class SignalrHub : Hub, INotificationHub
             Title = title ?? "Notification",
             NotificationType = notificationType,
             Timestamp = DateTime.UtcNow,
-            ActiveUsers = recipientNames
+            ActiveUsers = activeUserCount
         });
     }
 
@@ -204,12 +211,9 @@ public class SignalrHub : Hub, INotificationHub
             payload.Timestamp = DateTime.UtcNow;
         }
 
-        // Add recipient information to metadata
+        // Add recipient information to metadata: every tenant's clients get this, so only the count
         payload.Metadata ??= new Dictionary<string, object>();
         payload.Metadata["RecipientCount"] = activeUserCount;
-        payload.Metadata["Recipients"] = recipientNames;
-        payload.Metadata["RecipientUserIds"] = UserConnections.Values.Select(u => u.UserId).ToList();
-        payload.Metadata["RecipientTenantIds"] = UserConnections.Values.Select(u => u.TenantId).Distinct().ToList();
 
         await _context.Clients.All.SendAsync("notificationReceived", payload);
     }
@@ -230,7 +234,7 @@ public class SignalrHub : Hub, INotificationHub
     /// <summary>
     /// Legacy method - maintained for backwards compatibility
     /// </summary>
-    public async void NotifyAsync(int userId, string message)
+    public async Task NotifyAsync(int userId, string message)
     {
         await BroadcastNotification(message, notificationType: "Info");
     }
@@ -249,6 +253,10 @@ public class SignalrHub : Hub, INotificationHub
         var connectionInfo = UserConnections.Values.FirstOrDefault(u => u.UserId == userId);
         var userName = connectionInfo?.DisplayName ?? "Unknown";
 
+        // A client may notify only users of its own tenant; the server (no caller) any user.
+        if (Context != null && connectionInfo?.TenantId != _currentUserService.TenantId)
+            throw new HubException("A client may notify only users of its own tenant.");
+
         // Ensure NotificationId is set
         if (string.IsNullOrEmpty(payload.NotificationId))
         {
@@ -266,6 +274,7 @@ public class SignalrHub : Hub, INotificationHub
         payload.Metadata["RecipientUserId"] = userId;
         payload.Metadata["RecipientUserName"] = userName;
 
+        lock (UserIdToConnections) connectionIds = connectionIds.ToHashSet();
         await _context.Clients.Clients(connectionIds).SendAsync("notificationReceived", payload);
         
         _logger.LogInformation(
@@ -283,6 +292,10 @@ public class SignalrHub : Hub, INotificationHub
             _logger.LogWarning("No users connected for tenant {TenantId}. Notification will not be sent.", tenantId);
             return;
         }
+
+        // A client may notify only its own tenant; the server (no caller) any tenant.
+        if (Context != null && tenantId != _currentUserService.TenantId)
+            throw new HubException("A client may notify only its own tenant.");
 
         var tenantUsers = UserConnections.Values.Where(u => u.TenantId == tenantId).ToList();
         var recipientUserNames = tenantUsers.Select(u => u.DisplayName).ToList();
@@ -306,6 +319,7 @@ public class SignalrHub : Hub, INotificationHub
         payload.Metadata["Recipients"] = recipientUserNames;
         payload.Metadata["RecipientUserIds"] = tenantUsers.Select(u => u.UserId).ToList();
 
+        lock (TenantIdToConnections) connectionIds = connectionIds.ToHashSet();
         await _context.Clients.Clients(connectionIds).SendAsync("notificationReceived", payload);
         
         _logger.LogInformation(

@@ -2,6 +2,7 @@ using System.Collections.Concurrent;
 using System.Text.Json;
 using Hangfire;
 using Microsoft.AspNetCore.Http.Connections;
+using Microsoft.AspNetCore.SignalR;
 using Microsoft.AspNetCore.SignalR.Client;
 using Microsoft.Extensions.DependencyInjection;
 using PribeVik.Application.Common.Interfaces;
@@ -47,21 +48,26 @@ public class NotificationHubTests
         var user = await TestHost.NewUserAsync(tenantId);
         await using var scope = TestHost.Scope(tenantId);
         var token = (await scope.Get<ITokenGenerator>().GenerateUserToken(user)).Result!.Token;
-        var server = TestHost.Factory.Server;
-        var connection = new HubConnectionBuilder()
-            .WithUrl(new Uri(server.BaseAddress, "hub?access_token=" + token), o =>
-            {
-                o.Transports = HttpTransportType.WebSockets;
-                o.SkipNegotiation = true;
-                o.WebSocketFactory = async (context, cancel) => await server.CreateWebSocketClient().ConnectAsync(context.Uri, cancel);
-            })
-            .Build();
+        var connection = Connection("hub?access_token=" + token);
         var client = new Client(connection, user);
         foreach (var method in new[] { "ReceiveNotification", "notificationReceived" })
             connection.On<JsonElement>(method, body => client.Received.Enqueue((method, body)));
         await connection.StartAsync();
         await WaitUntilAsync(() => SignalrHub.GetUserConnectionInfo(user.Id) != null);
         return client;
+    }
+
+    private static HubConnection Connection(string address)
+    {
+        var server = TestHost.Factory.Server;
+        return new HubConnectionBuilder()
+            .WithUrl(new Uri(server.BaseAddress, address), o =>
+            {
+                o.Transports = HttpTransportType.WebSockets;
+                o.SkipNegotiation = true;
+                o.WebSocketFactory = async (context, cancel) => await server.CreateWebSocketClient().ConnectAsync(context.Uri, cancel);
+            })
+            .Build();
     }
 
     private static async Task WaitUntilAsync(Func<bool> condition)
@@ -87,10 +93,13 @@ public class NotificationHubTests
         await client.DisposeAsync();
         await WaitUntilAsync(() => SignalrHub.GetUserConnectionInfo(client.User.Id) == null);
         Assert.Equal(before, SignalrHub.GetActiveUserCount());
+
+        await using var anonymous = Connection("hub");
+        Assert.Contains("401", (await Assert.ThrowsAsync<InvalidOperationException>(() => anonymous.StartAsync())).Message);
     }
 
     [Fact]
-    public async Task Broadcasts_and_notifications_sent_by_a_client_reach_every_client()
+    public async Task Broadcasts_and_notifications_sent_by_a_client_reach_every_client_without_naming_the_connected_users()
     {
         var tenant = await TestHost.NewTenantAsync();
         await using var first = await ConnectAsync(tenant.Id);
@@ -103,17 +112,19 @@ public class NotificationHubTests
 
         foreach (var client in new[] { first, second })
         {
-            Assert.Equal("Warning", (await client.WaitAsync("ReceiveNotification", "broadcast " + title)).GetProperty("notificationType").GetString());
+            var broadcast = await client.WaitAsync("ReceiveNotification", "broadcast " + title);
+            Assert.Equal("Warning", broadcast.GetProperty("notificationType").GetString());
             await client.WaitAsync("ReceiveNotification", "message " + title);
             var sent = await client.WaitAsync("notificationReceived", title);
             Assert.False(string.IsNullOrEmpty(sent.GetProperty("notificationId").GetString()));
             Assert.NotEqual(default, sent.GetProperty("timestamp").GetDateTime());
-            Assert.Contains(second.User.Id, sent.GetProperty("metadata").GetProperty("RecipientUserIds").EnumerateArray().Select(e => e.GetInt64()));
+            Assert.Equal(["RecipientCount"], sent.GetProperty("metadata").EnumerateObject().Select(p => p.Name));
+            Assert.DoesNotContain("Test Person", broadcast.GetRawText() + sent.GetRawText());
         }
     }
 
     [Fact]
-    public async Task Notifications_to_a_user_or_a_tenant_reach_only_their_connections()
+    public async Task Notifications_to_a_user_or_a_tenant_reach_only_their_connections_and_only_from_that_tenant()
     {
         var tenant = await TestHost.NewTenantAsync();
         var otherTenant = await TestHost.NewTenantAsync();
@@ -122,17 +133,20 @@ public class NotificationHubTests
         await using var outsider = await ConnectAsync(otherTenant.Id);
         var toUser = TestHost.Unique("user");
         var toTenant = TestHost.Unique("tenant");
+        var intrusion = TestHost.Unique("intrusion");
 
-        await outsider.Connection.InvokeAsync("SendNotificationToUser", target.User.Id, Payload(toUser));
-        await outsider.Connection.InvokeAsync("SendNotificationToTenant", tenant.Id, Payload(toTenant));
-        await outsider.Connection.InvokeAsync("SendNotificationToUser", -5L, Payload(toUser));
-        await outsider.Connection.InvokeAsync("SendNotificationToTenant", -5L, Payload(toTenant));
+        await colleague.Connection.InvokeAsync("SendNotificationToUser", target.User.Id, Payload(toUser));
+        await colleague.Connection.InvokeAsync("SendNotificationToTenant", tenant.Id, Payload(toTenant));
+        await colleague.Connection.InvokeAsync("SendNotificationToUser", -5L, Payload(toUser));
+        await colleague.Connection.InvokeAsync("SendNotificationToTenant", -5L, Payload(toTenant));
+        await Assert.ThrowsAsync<HubException>(() => outsider.Connection.InvokeAsync("SendNotificationToUser", target.User.Id, Payload(intrusion)));
+        await Assert.ThrowsAsync<HubException>(() => outsider.Connection.InvokeAsync("SendNotificationToTenant", tenant.Id, Payload(intrusion)));
 
         Assert.Equal(target.User.Id, (await target.WaitAsync("notificationReceived", toUser)).GetProperty("metadata").GetProperty("RecipientUserId").GetInt64());
         await target.WaitAsync("notificationReceived", toTenant);
         await colleague.WaitAsync("notificationReceived", toTenant);
         Assert.False(colleague.Got(toUser));
-        Assert.False(outsider.Got(toUser) || outsider.Got(toTenant));
+        Assert.False(outsider.Got(toUser) || outsider.Got(toTenant) || target.Got(intrusion) || colleague.Got(intrusion));
     }
 
     [Fact]

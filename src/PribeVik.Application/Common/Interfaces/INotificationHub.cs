@@ -12,7 +12,7 @@ public interface INotificationHub
 
     string GetConnectionId();
 
-    void NotifyAsync(int userId, string message);
+    Task NotifyAsync(int userId, string message);
 
     Task SendNotificationToUser(long userId, RealtimeNotificationPayload payload);
 
