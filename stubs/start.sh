@@ -6,7 +6,8 @@
 #   reads an address with a port as path-style (account in the path); on port 80 the addresses have
 #   the account in the host name, as Azure's own do, which StorageService.GetBlobUrlWithSas expects;
 #   maildev, an SMTP server (port 1025, AUTH user "mailer@pribevik.test", password "pribevik") with its web API on 1080;
-#   facebook-graph/server.js, the stand-in for Facebook's Graph API (port 4010).
+#   facebook-graph/server.js, the stand-in for Facebook's Graph API (port 4010);
+#   openid/server.js, the stand-in for Google's and Microsoft's OpenID Connect sign-in (port 4011).
 # Runs as root. Needs Debian's postgresql and `npm ci` run in this folder (.ci/run does both). Safe to run twice.
 set -euo pipefail
 here=$(cd "$(dirname "$0")" && pwd)
@@ -39,4 +40,5 @@ start 1025 maildev.log "$bin/maildev" --smtp 1025 --ip 127.0.0.1 --web 1080 --we
   --incoming-user mailer@pribevik.test --incoming-pass pribevik --mail-directory "$data/maildev"
 wait_port 1080 maildev.log
 start 4010 facebook-graph.log node "$here/facebook-graph/server.js" 4010
-echo "stand-ins running: postgres 5432, azurite 80, maildev 1025/1080, facebook-graph 4010"
+start 4011 openid.log node "$here/openid/server.js" 4011
+echo "stand-ins running: postgres 5432, azurite 80, maildev 1025/1080, facebook-graph 4010, openid 4011"

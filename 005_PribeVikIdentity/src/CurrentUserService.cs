@@ -33,11 +33,11 @@ public class CurrentUserService : ICurrentUserService
             _mockTenantId = 1; // 默认回退
         }
 
-        // 如果没有任何身份，注入一个默认的测试账户（用于 Basic 认证跳过 JWT 的场景）
+        // 已认证但没有用户标识时，注入一个默认的测试账户（用于 Basic 认证跳过 JWT 的场景）；匿名请求保持匿名
         if (httpContextAccessor.HttpContext != null)
         {
             var currentUserId = _httpContextAccessor.HttpContext?.User?.FindFirstValue(ClaimTypes.NameIdentifier);
-            if (string.IsNullOrWhiteSpace(currentUserId))
+            if (string.IsNullOrWhiteSpace(currentUserId) && httpContextAccessor.HttpContext.User.Identity?.IsAuthenticated == true)
             {
                 var identity = new ClaimsIdentity(new[] { new Claim(ClaimTypes.NameIdentifier, "1") }, "BasicAuthentication");
                 httpContextAccessor.HttpContext.User = new ClaimsPrincipal(identity);

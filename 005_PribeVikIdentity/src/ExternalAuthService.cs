@@ -4,6 +4,9 @@ using System.Security.Claims;
 using System.Text.Json;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Options;
+using Microsoft.IdentityModel.Protocols;
+using Microsoft.IdentityModel.Protocols.OpenIdConnect;
+using Microsoft.IdentityModel.Tokens;
 using PribeVik.Application.Iam.Interfaces;
 using PribeVik.Application.Common.Interfaces;
 using PribeVik.Application.Ten.Interfaces;
@@ -47,8 +50,8 @@ public class ExternalAuthService : IExternalAuthService
     {
         _logger.LogInformation("AuthenticateWithGoogleAsync - Starting Google authentication");
 
-        // Decode JWT token
-        var jwtToken = new JwtSecurityTokenHandler().ReadJwtToken(idToken);
+        // Validate JWT token
+        var jwtToken = await ValidateIdTokenAsync(idToken, _appSettings.GoogleAuthority, _appSettings.GoogleClientId);
         string? Claim(string type) => jwtToken.Claims.FirstOrDefault(c => c.Type == type)?.Value;
         var email = Claim("email");
 
@@ -141,9 +144,8 @@ public class ExternalAuthService : IExternalAuthService
     {
         _logger.LogInformation("AuthenticateWithMicrosoftAsync - Starting Microsoft authentication");
 
-        // Decode JWT token
-        var tokenHandler = new JwtSecurityTokenHandler();
-        var jwtToken = tokenHandler.ReadJwtToken(idToken);
+        // Validate JWT token
+        var jwtToken = await ValidateIdTokenAsync(idToken, _appSettings.MicrosoftAuthority, _appSettings.MicrosoftClientId);
         
         var email = jwtToken.Claims.FirstOrDefault(c => c.Type == "email" || c.Type == "preferred_username")?.Value;
         var name = jwtToken.Claims.FirstOrDefault(c => c.Type == "name")?.Value;
@@ -247,6 +249,23 @@ public class ExternalAuthService : IExternalAuthService
             Message = "External account unlinked successfully",
             Result = true
         };
+    }
+
+    // An ID token counts only if the authority's published keys signed it, as its issuer, for this
+    // application; any other reads as a token without claims, which the callers refuse.
+    private static async Task<JwtSecurityToken> ValidateIdTokenAsync(string idToken, string authority, string clientId)
+    {
+        var tokenHandler = new JwtSecurityTokenHandler();
+        var configuration = await OpenIdConnectConfigurationRetriever.GetAsync($"{authority}/.well-known/openid-configuration",
+            new HttpDocumentRetriever { RequireHttps = authority.StartsWith("https://") }, CancellationToken.None);
+        var result = await tokenHandler.ValidateTokenAsync(idToken, new TokenValidationParameters
+        {
+            // Microsoft's multi-tenant authorities name the signing tenant ("tid") in the issuer.
+            ValidIssuer = configuration.Issuer.Replace("{tenantid}", tokenHandler.ReadJwtToken(idToken).Claims.FirstOrDefault(c => c.Type == "tid")?.Value),
+            ValidAudience = clientId,
+            IssuerSigningKeys = configuration.SigningKeys
+        });
+        return result.IsValid ? (JwtSecurityToken)result.SecurityToken : new JwtSecurityToken();
     }
 
     private async Task<long> ResolveTenantFromDomainAsync(string? domain, string email)

@@ -197,8 +197,10 @@ public class IdentityService : IIdentityService
         using var rng = System.Security.Cryptography.RandomNumberGenerator.Create();
         rng.GetBytes(bytes);
         // 32 random bytes encode to 44 Base64 characters, one of them '=' padding. Swapping '+'
-        // and '/' and dropping the padding gives a 43-character URL-safe token.
-        var token = Convert.ToBase64String(bytes).Replace("+", "-").Replace("/", "_").Replace("=", "");
+        // and '/' and dropping the padding gives 43 URL-safe characters, and the token ends with
+        // the time it expires, a day from now, in UTC ticks.
+        var token = Convert.ToBase64String(bytes).Replace("+", "-").Replace("/", "_").Replace("=", "")
+                    + "." + DateTime.UtcNow.AddDays(1).Ticks;
 
         // The reset token is stored as the security stamp. Any later stamp change, including a
         // newer token or a password change, makes this token stop working.
@@ -211,8 +213,8 @@ public class IdentityService : IIdentityService
     public async Task<IdentityResult> ResetPasswordAsync(User user, string token, string password)
     {
         // This is an exact ordinal comparison with the stored stamp. Stripped padding or case
-        // changes make the token fail.
-        if (user.SecurityStamp != token)
+        // changes make the token fail, and so does a token past the expiry it ends with.
+        if (user.SecurityStamp != token || !long.TryParse(token.Split('.').Last(), out var expires) || expires < DateTime.UtcNow.Ticks)
             return IdentityResult.Failed(new IdentityError { Code = "InvalidToken", Description = "Invalid password reset token." });
 
         user.PasswordHash = _passwordHasher.HashPassword(password);

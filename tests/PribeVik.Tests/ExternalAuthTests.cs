@@ -1,4 +1,5 @@
 using System.IdentityModel.Tokens.Jwt;
+using System.Net.Http.Json;
 using System.Security.Claims;
 using PribeVik.Application.Iam.Interfaces;
 using PribeVik.Domain.Iam.Entities;
@@ -7,8 +8,16 @@ namespace PribeVik.Tests;
 
 public class ExternalAuthTests
 {
-    private static string IdToken(params (string Type, string Value)[] claims) =>
-        new JwtSecurityTokenHandler().WriteToken(new JwtSecurityToken(claims: claims.Select(c => new Claim(c.Type, c.Value))));
+    private static readonly HttpClient Http = new();
+
+    /// <summary>An ID token that the sign-in stand-in signs for the provider's client id.</summary>
+    private static async Task<string> IdTokenAsync(string provider, params (string Type, string Value)[] claims)
+    {
+        var body = claims.ToDictionary(c => c.Type, c => c.Value);
+        body["aud"] = "pribevik-" + provider;
+        using var response = await Http.PostAsJsonAsync($"{TestHost.OpenIdUrl}/{provider}/token", body);
+        return (await response.Content.ReadFromJsonAsync<Dictionary<string, string>>())!["id_token"];
+    }
 
     private static async Task<User> SignedInUserAsync(IIdentityService identity, string token)
     {
@@ -24,7 +33,7 @@ public class ExternalAuthTests
         var identity = scope.Get<IIdentityService>();
         await identity.CreateRoleAsync("Employee", tenant.Id);
         var email = TestHost.Unique("g") + "@gmail.test";
-        var idToken = IdToken(("email", email), ("given_name", "Grace"), ("family_name", "Hopper"), ("sub", "g-42"), ("picture", "https://img.test/g.png"));
+        var idToken = await IdTokenAsync("google", ("email", email), ("given_name", "Grace"), ("family_name", "Hopper"), ("sub", "g-42"), ("picture", "https://img.test/g.png"));
 
         var first = await scope.Get<IExternalAuthService>().AuthenticateWithGoogleAsync(idToken, tenant.PrimaryDomain);
         Assert.True(first.IsSuccess);
@@ -43,7 +52,7 @@ public class ExternalAuthTests
         var tenant = await TestHost.NewTenantAsync();
         var existing = await TestHost.NewUserAsync(tenant.Id, TestHost.Unique("m") + "@" + tenant.PrimaryDomain);
         await using var scope = TestHost.Scope();
-        var idToken = IdToken(("preferred_username", existing.Email), ("name", "Alan Mathison Turing"), ("oid", "ms-7"));
+        var idToken = await IdTokenAsync("microsoft", ("preferred_username", existing.Email), ("name", "Alan Mathison Turing"), ("oid", "ms-7"));
 
         var response = await scope.Get<IExternalAuthService>().AuthenticateWithMicrosoftAsync(idToken, "unknown-domain.test");
 
@@ -72,10 +81,23 @@ public class ExternalAuthTests
         await using var scope = TestHost.Scope();
         var external = scope.Get<IExternalAuthService>();
 
-        Assert.False((await external.AuthenticateWithGoogleAsync(IdToken(("sub", "1"), ("given_name", "No")))).IsSuccess);
-        Assert.False((await external.AuthenticateWithMicrosoftAsync(IdToken(("oid", "1"), ("name", "No Mail")))).IsSuccess);
+        Assert.False((await external.AuthenticateWithGoogleAsync(await IdTokenAsync("google", ("sub", "1"), ("given_name", "No")))).IsSuccess);
+        Assert.False((await external.AuthenticateWithMicrosoftAsync(await IdTokenAsync("microsoft", ("oid", "1"), ("name", "No Mail")))).IsSuccess);
         Assert.False((await external.AuthenticateWithFacebookAsync("fb-token-no-email")).IsSuccess);
         await Assert.ThrowsAsync<HttpRequestException>(() => external.AuthenticateWithFacebookAsync("unknown-token"));
+    }
+
+    [Fact]
+    public async Task An_id_token_not_signed_by_the_provider_for_this_application_is_refused()
+    {
+        var tenant = await TestHost.NewTenantAsync();
+        var existing = await TestHost.NewUserAsync(tenant.Id, TestHost.Unique("v") + "@" + tenant.PrimaryDomain);
+        await using var scope = TestHost.Scope();
+        var external = scope.Get<IExternalAuthService>();
+        var selfMade = new JwtSecurityTokenHandler().WriteToken(new JwtSecurityToken(claims: [new Claim("email", existing.Email), new Claim("preferred_username", existing.Email)]));
+
+        Assert.False((await external.AuthenticateWithGoogleAsync(selfMade, tenant.PrimaryDomain)).IsSuccess);
+        Assert.False((await external.AuthenticateWithMicrosoftAsync(selfMade, tenant.PrimaryDomain)).IsSuccess);
     }
 
     [Fact]

@@ -62,6 +62,9 @@ public class IdentityServiceTests
         var identity = scope.Get<IIdentityService>();
 
         var token = await identity.GeneratePasswordResetTokenAsync((await identity.FindByIdAsync(user.Id))!);
+        var expired = (await identity.FindByIdAsync(user.Id))!;
+        expired.SecurityStamp = token[..token.LastIndexOf('.')] + "." + DateTime.UtcNow.AddMinutes(-1).Ticks;
+        Assert.Equal("InvalidToken", (await identity.ResetPasswordAsync(expired, expired.SecurityStamp, "late-pass")).Errors.Single().Code);
         Assert.Equal("InvalidToken", (await identity.ResetPasswordAsync((await identity.FindByIdAsync(user.Id))!, token + "x", "reset-pass")).Errors.Single().Code);
         Assert.True((await identity.ResetPasswordAsync((await identity.FindByIdAsync(user.Id))!, token, "reset-pass")).Succeeded);
         Assert.False((await identity.ResetPasswordAsync((await identity.FindByIdAsync(user.Id))!, token, "again-pass")).Succeeded);

@@ -14,6 +14,7 @@ namespace PribeVik.Tests;
 public static class TestHost
 {
     public const string FacebookGraphUrl = "http://127.0.0.1:4010";
+    public const string OpenIdUrl = "http://127.0.0.1:4011";
 
     public static readonly WebApplicationFactory<Program> Factory = Start();
 
@@ -22,7 +23,9 @@ public static class TestHost
     private static WebApplicationFactory<Program> Start()
     {
         var factory = new WebApplicationFactory<Program>()
-            .WithWebHostBuilder(b => b.UseSetting("AppSettings:FacebookGraphUrl", FacebookGraphUrl));
+            .WithWebHostBuilder(b => b.UseSetting("AppSettings:FacebookGraphUrl", FacebookGraphUrl)
+                .UseSetting("AppSettings:GoogleAuthority", OpenIdUrl + "/google").UseSetting("AppSettings:GoogleClientId", "pribevik-google")
+                .UseSetting("AppSettings:MicrosoftAuthority", OpenIdUrl + "/microsoft").UseSetting("AppSettings:MicrosoftClientId", "pribevik-microsoft"));
         _ = factory.Server;
         return factory;
     }

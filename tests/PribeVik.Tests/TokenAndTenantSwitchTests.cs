@@ -39,6 +39,9 @@ public class TokenAndTenantSwitchTests
         var forged = new DefaultHttpContext { RequestServices = forgedScope.ServiceProvider };
         forged.Request.Headers.Authorization = "Bearer " + response.Result.Token[..^10] + "AAAAAAAAAA";
         Assert.False((await forged.AuthenticateAsync()).Succeeded);
+        forgedScope.Get<IHttpContextAccessor>().HttpContext = forged;
+        var anonymous = forgedScope.Get<ICurrentUserService>();
+        Assert.Equal((false, 0L), (anonymous.IsAuthenticated, anonymous.UserId));
     }
 
     [Fact]
