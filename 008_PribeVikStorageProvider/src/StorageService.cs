@@ -136,7 +136,6 @@ namespace PribeVik.StorageProvider
             try
             {
                 generatedName = ResolvePath(generatedName);
-                var fileName = file.FileName;
                 var containerClient = _blobServiceClient.GetBlobContainerClient(_storageSettings.Blobs.Document);
                 await containerClient.CreateIfNotExistsAsync();
 
