@@ -5,6 +5,7 @@ using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 using Microsoft.IdentityModel.Tokens;
+using System.Security.Claims;
 using System.Text;
 
 namespace PribeVik.Identity;
@@ -85,7 +86,7 @@ public static class DependencyInjection
                 OnTokenValidated = context =>
                 {
                     var logger = context.HttpContext.RequestServices.GetService<Microsoft.Extensions.Logging.ILogger<JwtBearerEvents>>();
-                    var userId = context.Principal?.FindFirst("http://schemas.xmlsoap.org/ws/2005/05/identity/claims/nameidentifier")?.Value;
+                    var userId = context.Principal?.FindFirst(ClaimTypes.NameIdentifier)?.Value;
                     var path = context.HttpContext.Request.Path;
                     if (path.StartsWithSegments("/hub") && logger != null)
                     {

@@ -13,7 +13,6 @@ using PribeVik.Application.Ten.Interfaces;
 using PribeVik.Application.Iam.Services.Accounts.Dto;
 using PribeVik.Common.Models.Responses;
 using PribeVik.Common.Models.Settings;
-using PribeVik.Domain.Entities.Core;
 using PribeVik.Domain.Iam.Entities;
 
 namespace PribeVik.Identity;
@@ -340,7 +339,7 @@ public class ExternalAuthService : IExternalAuthService
             ExternalProvider = provider,
             ExternalProviderId = providerId
         };
-        ((BaseEntity)newUser).TenantId = tenantId;
+        newUser.TenantId = tenantId;
         newUser.SecurityStamp = Guid.NewGuid().ToString();
 
         var result = await _identityService.CreateUserAsync(newUser, Guid.NewGuid().ToString());
